@@ -19,7 +19,7 @@ namespace Chemistry_Tools.Core.Settings
 
         public T Parse()
         {
-            using (var stream = File.Open(_filePath, FileMode.OpenOrCreate, FileAccess.Read))
+            using (var stream = File.Open(_filePath, FileMode.Open, FileAccess.Read))
             {
                 return JsonSerializer.Deserialize<T>(stream, _options)!;
             }

@@ -26,8 +26,10 @@ public class SettingsTests
     public async Task SaveOverLongerFileThenParseGivesNewValue()
     {
         var path = Path.GetTempFileName();
-        File.WriteAllText(path, "{\"Unit\":\"micromol per litre\"}");
+        File.Delete(path);
         ISettings<Data> settings = new UnitSettings(path) { Unit = "g" };
+        Assert.Throws<FileNotFoundException>(() => settings.Parse());
+        File.WriteAllText(path, "{\"Unit\":\"micromol per litre\"}");
         Assert.Equal("micromol per litre", settings.Parse().Unit);
         await settings.Save();
         Assert.Equal(new Data("g"), settings.Parse());
